@@ -280,7 +280,7 @@ namespace MelviRix.Platform
 						int x = x0 + (int)DrawHelper.GetPositionFromMin(width, min, max, value);
 						if (x >= x0 && x <= x1)
 						{
-							DrawLine(dc, new Point(x, y0), new Point(x, y1), color);
+							((Graphics)dc).DrawLine(pen, x, y0, x, y1);
 						}
 					}
 				}
@@ -295,7 +295,7 @@ namespace MelviRix.Platform
 				int width = x1 - x0 + 0;
 				int count = (int)Math.Ceiling((max - min) / grid) + 2;	// 上下の余白を考慮
 				double offset = Math.Floor(min / grid) * grid;
-				Rectangle rect = new Rectangle(0, y0, 0, y1);
+				Rectangle rect = new Rectangle(0, y0, 0, y1 - y0);
 				for (int index = 0; index < count; index++)
 				{
 					// 値段を求める
@@ -771,7 +771,7 @@ namespace MelviRix.Platform
 				do
 				{
 					st_font = GetFont(mid, fontStyle, fontName);
-					Size size = MeasureString(dc, label, mid, fontStyle);
+					Size size = MeasureString(dc, label, mid, fontStyle, fontName);
 					if (size.Width < rect.Width && size.Height < rect.Height)
 					{
 						min = mid;
@@ -884,7 +884,7 @@ namespace MelviRix.Platform
 					GraphicsState state = g.Save();
 					g.TranslateTransform(rect.X + rect.Width / 2, rect.Y + rect.Height / 2);
 					g.RotateTransform(90);
-					g.DrawString(text, f, brush, new Rectangle(-rect.Height / 2, 0, rect.Height, rect.Width), format);
+					g.DrawString(text, f, brush, new Rectangle(-rect.Height / 2, -rect.Width / 2, rect.Height, rect.Width), format);
 					g.Restore(state);
 				}
 			}
