@@ -34,7 +34,10 @@ namespace MelviRix.Platform
 		{
 			Stream fstream = Assembly.GetCallingAssembly().GetManifestResourceStream(resFullName);
 
-			image = new Bitmap( fstream );
+			using( Bitmap src = new Bitmap( fstream ) )
+			{
+				image = new Bitmap( src );
+			}
 			fstream.Close();
 		}
 
