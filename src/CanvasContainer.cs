@@ -43,7 +43,7 @@ namespace MelviRix.Platform
 		{
 			if( OnPaintEvent != null )
 			{
-				OnPaintEvent((Graphics)e.Graphics);
+				OnPaintEvent(e.Graphics);
 			}
 		}
 

@@ -705,7 +705,7 @@ namespace MelviRix.Platform
 				{
 					StringFormat format = new StringFormat();
 					format.Alignment = (StringAlignment)align;
-					g.DrawString(text, GetFont(fontSize, FontStyle.Normal, fontName), brush, (float)x, (float)y, format);
+					g.DrawString(text, GetFont(fontSize, FontStyle.Normal, fontName), brush, x, y, format);
 				}
 			}
 		}
