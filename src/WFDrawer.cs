@@ -234,7 +234,7 @@ namespace MelviRix.Platform
 				{
 					pen.DashStyle = (System.Drawing.Drawing2D.DashStyle)style;
 					// 水平線を描く
-					int height = y1 - y0 + 0;
+					int height = y1 - y0;
 					int count = (int)Math.Ceiling((max - min) / grid) + 2;	// 上下の余白を考慮
 					double offset = Math.Floor(min / grid) * grid;
 					for (int index = 0; index < count; index++)
@@ -270,7 +270,7 @@ namespace MelviRix.Platform
 				{
 					pen.DashStyle = (System.Drawing.Drawing2D.DashStyle)style;
 					// 垂直線を描く
-					int width = x1 - x0 + 0;
+					int width = x1 - x0;
 					int count = (int)Math.Ceiling((max - min) / grid) + 2;	// 上下の余白を考慮
 					double offset = Math.Floor(min / grid) * grid;
 					for (int index = 0; index < count; index++)
@@ -292,7 +292,7 @@ namespace MelviRix.Platform
 			if (g != null)
 			{
 				// 垂直線を描く
-				int width = x1 - x0 + 0;
+				int width = x1 - x0;
 				int count = (int)Math.Ceiling((max - min) / grid) + 2;	// 上下の余白を考慮
 				double offset = Math.Floor(min / grid) * grid;
 				Rectangle rect = new Rectangle(0, y0, 0, y1 - y0);
