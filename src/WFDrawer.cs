@@ -638,18 +638,18 @@ namespace MelviRix.Platform
 			if (g != null)
 			{
 				int count = colors.Length;
-				Color[] win_c = new Color[count];
+				Color[] winColors = new Color[count];
 				for (int index = 0; index < count; index++)
 				{
-					win_c[index] = Color.FromArgb(colors[index].A, colors[index].R, colors[index].G, colors[index].B);
+					winColors[index] = Color.FromArgb(colors[index].A, colors[index].R, colors[index].G, colors[index].B);
 				}
 
-				using (LinearGradientBrush br = new LinearGradientBrush(rect, win_c[0], win_c[count - 1], LinearGradientMode.Vertical))
+				using (LinearGradientBrush br = new LinearGradientBrush(rect, winColors[0], winColors[count - 1], LinearGradientMode.Vertical))
 				{
-					ColorBlend cbrnd = new ColorBlend(count);
-					cbrnd.Colors = win_c;
-					cbrnd.Positions = positions;
-					br.InterpolationColors = cbrnd;
+					ColorBlend blend = new ColorBlend(count);
+					blend.Colors = winColors;
+					blend.Positions = positions;
+					br.InterpolationColors = blend;
 					g.FillEllipse(br, rect);
 				}
 			}
